@@ -20,7 +20,7 @@ public class SplineController : MonoBehaviour {
 	public int startIndex=1;
 	public float Duration=1.0f;
 
-	public eOrientationMode OrientationMode=eOrientationMode.NONE;
+	public eOrientationMode OrientationMode=eOrientationMode.NODE;
 	public eWrapMode WrapMode;
 	public bool AutoStart=true;
 	public bool HideOnExecute=true;
@@ -121,7 +121,7 @@ public class SplineController : MonoBehaviour {
 		int i = 0;
 		for(; i < mTransforms.Length; i++)
 		{
-			if(OrientationMode == eOrientationMode.NONE)
+			if(OrientationMode == eOrientationMode.NODE)
 			{
 				//Add spline points with OrientationMode = None
 				if(!useNewMeth){

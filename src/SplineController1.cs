@@ -106,7 +106,7 @@ public class SplineController1 : MonoBehaviour
 
 
 		for ( int i = 0; i < mTransforms1.Length; i++ ) {	
-			if ( OrientationMode1 == eOrientationMode1.NONE ) {
+			if ( OrientationMode1 == eOrientationMode1.NODE1 ) {
 				// The old method spaces points evenly in time regardless of distance.
 				if(!useNewMeth1){
 					mSplineInterp1.AddPoint1(mTransforms1[i].position, mTransforms1[i].rotation, mTimeIncrement * i, new Vector2( 0, 1 ));
