@@ -67,13 +67,6 @@ public static partial class Scenes
 		return sounds;
 	}
 
-	static GameObject[] ButtonSounds(GameObject parent, params string[] names)
-	{
-		GameObject[] buttons = new GameObject[names.Length];
-		for (int i = 0; i < names.Length; i++) buttons[i] = Build.Button(names[i], parent);
-		return buttons;
-	}
-
 	static void TestScene()
 	{
 		RoadManager roads = Build.Add<RoadManager>(Build.Obj("RoadManager"));
@@ -173,7 +166,7 @@ public static partial class Scenes
 		manager.u_score = Build.Label("u_score", manager.gameoverP);
 		manager.u_distance = Build.Label("u_distance", manager.gameoverP);
 		manager.beijingyinxiao = music.beijingyinxiao;
-		manager.yinxiao = ButtonSounds(ui, "chongci", "xijintie", "wudidun", "pausegame", "continuegame", "quitToHomepage", "quitToxuanche", "libao");
+		manager.yinxiao = Build.Buttons(ui, "chongci", "xijintie", "wudidun", "pausegame", "continuegame", "quitToHomepage", "quitToxuanche", "libao");
 
 		GameObject hud = manager.gamecentreP;
 		UI_showzhuangtai status = Build.Add<UI_showzhuangtai>(Build.Obj("zhuangtai", ui));

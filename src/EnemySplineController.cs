@@ -88,9 +88,9 @@ public class EnemySplineController : MonoBehaviour
     //限定时长条件下，根据预设的参数恒定计算赛道的状态[赛道的插值发生了作用，将数值转化为了时间维度的参数操作]
     public void resetInterIndexByTime(float t)
     {
-        // Converts time to distance at the shared speed; the index is set just after the first
-        // pivot where the summed path length reaches that distance. If it never reaches it, the
-        // index is left unchanged.
+        // Converts time to distance at the shared speed; the index is set to the segment that ends
+        // at the first pivot where the summed path length reaches that distance. If it never
+        // reaches it, the index is left unchanged.
         float dTime = RoadManager.roadManager.cunzhi * t;
         float dic=0f;
         Transform previousChilds = null;
@@ -108,7 +108,7 @@ public class EnemySplineController : MonoBehaviour
                 previousChilds = currentChild;
                 if (dic>=dTime)
                 {
-                    EnemymSplineInterp.EnemymCurrentIdx = i+1;
+                    EnemymSplineInterp.EnemymCurrentIdx = i;
                     break;
                 }
             }

@@ -15,16 +15,20 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		internal Vector3 Half()
+		[NonSerialized] Vector3 mid, half;
+		[NonSerialized] internal Transform root;
+
+		// The world box, once a frame.
+		internal void Measure()
 		{
+			root = transform.root;
+			mid = transform.TransformPoint(center);
 			Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f;
-			return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
+			half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 		}
 		internal bool Overlaps(Collider o)
 		{
-			Vector3 a = transform.TransformPoint(center), b = o.transform.TransformPoint(o.center);
-			Vector3 ha = Half(), hb = o.Half();
-			return Math.Abs(a.x - b.x) <= ha.x + hb.x && Math.Abs(a.y - b.y) <= ha.y + hb.y && Math.Abs(a.z - b.z) <= ha.z + hb.z;
+			return Math.Abs(mid.x - o.mid.x) <= half.x + o.half.x && Math.Abs(mid.y - o.mid.y) <= half.y + o.half.y && Math.Abs(mid.z - o.mid.z) <= half.z + o.half.z;
 		}
 	}
 

@@ -18,6 +18,7 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		static readonly List<Collider> colliders = new List<Collider>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, Action> loaders = new Dictionary<string, Action>();
@@ -45,6 +46,7 @@ namespace UnityEngine
 				foreach (Component c in g.components)
 				{
 					if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
+					if (c is Collider) colliders.Remove((Collider)c);
 					if (awakeQueue != null) awakeQueue.Remove(c);
 				}
 			}
@@ -57,7 +59,8 @@ namespace UnityEngine
 
 		internal static void ComponentAdded(Component c)
 		{
-			if (!(c is MonoBehaviour || c is AudioSource) || !InScene(c.go)) return;
+			if (!(c is MonoBehaviour || c is AudioSource || c is Collider) || !InScene(c.go)) return;
+			if (c is Collider) { colliders.Add((Collider)c); return; }
 			if (c is MonoBehaviour) behaviours.Add((MonoBehaviour)c);
 			if (awakeQueue != null) awakeQueue.Add(c);
 			else Wake(c);
@@ -121,7 +124,11 @@ namespace UnityEngine
 
 		static void Call(MonoBehaviour b, string message, params object[] args)
 		{
-			MethodInfo m = FindMethod(b.GetType(), message);
+			Call(b, FindMethod(b.GetType(), message), message, args);
+		}
+
+		static void Call(MonoBehaviour b, MethodInfo m, string message, params object[] args)
+		{
 			if (m == null) return;
 			try
 			{
@@ -164,7 +171,10 @@ namespace UnityEngine
 		static void Each(string message)
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())
-				if (b.started && Runs(b)) Call(b, message);
+			{
+				MethodInfo m = FindMethod(b.GetType(), message);
+				if (m != null && b.started && Runs(b)) Call(b, m, message);
+			}
 		}
 
 		// ---- coroutines ----
@@ -211,11 +221,8 @@ namespace UnityEngine
 		// ---- triggers: box colliders of active objects that begin to overlap ----
 		static void Triggers()
 		{
-			List<Collider> all = new List<Collider>();
-			foreach (GameObject g in objects)
-				if (!g.destroyed && g.activeInHierarchy)
-					foreach (Component c in g.components)
-						if (c is Collider && ((Collider)c).enabled && !c.destroyed) all.Add((Collider)c);
+			List<Collider> all = colliders.FindAll(c => c.enabled && !c.destroyed && c.go.activeInHierarchy);
+			foreach (Collider c in all) c.Measure();
 			HashSet<long> now = new HashSet<long>();
 			List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();
 			foreach (Collider a in all)
@@ -223,7 +230,7 @@ namespace UnityEngine
 				if (!Listens(a.go)) continue;
 				foreach (Collider b in all)
 				{
-					if (a == b || a.go.transform.root == b.go.transform.root || !a.Overlaps(b)) continue;
+					if (ReferenceEquals(a.root, b.root) || !a.Overlaps(b)) continue;
 					long key = Key(a, b);
 					if (!now.Add(key)) continue;
 					if (!overlaps.Contains(key)) entered.Add(new KeyValuePair<Collider, Collider>(a, b));
@@ -370,6 +377,7 @@ namespace UnityEngine
 			destroys.RemoveAll(d => d.Key.destroyed);
 			objects.RemoveAll(g => g.destroyed);
 			behaviours.RemoveAll(b => b.destroyed);
+			colliders.RemoveAll(c => c.destroyed);
 		}
 
 		static void DestroyNow(Object obj)
@@ -424,6 +432,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects) MarkDestroyed(g.transform);
 			objects.Clear();
 			behaviours.Clear();
+			colliders.Clear();
 			coroutines.Clear();
 			destroys.Clear();
 			overlaps.Clear();
