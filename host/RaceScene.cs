@@ -143,7 +143,7 @@ public static partial class Scenes
 		effects.shanchugoldTexiao = Build.Prefab(coinEffect);
 
 		yinyueManager music = Build.Add<yinyueManager>(Build.Obj("yinyueManager"));
-		music.beijingyinxiao = Sounds(music.gameObject, "saichebeijing", "zhunbeibeijing", "chongcisheng", "zhuangchesheng");
+		music.beijingyinxiao = Sounds(music.gameObject, "saichebeijing", "zhunbeiyinyue", "chongcisheng", "zhuangchesheng");
 		music.beijingyinxiao[1].GetComponent<AudioSource>().playOnAwake = true;
 		GameObject coinSound = Build.Obj("jinbisheng");
 		Build.Add<AudioSource>(coinSound);

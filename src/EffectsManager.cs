@@ -70,7 +70,7 @@ public class EffectsManager : MonoBehaviour {
 					
 	public void playerOneEffectsOnOff(GameObject gameObj,bool onoff)
 	{
-
+		gameObj.SetActive(onoff);
 	}
 	//金币吃出特效；
 	public void chijinbitexiao()

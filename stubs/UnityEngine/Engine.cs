@@ -272,6 +272,7 @@ namespace UnityEngine
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject copy = CloneTree(src, null, map, pairs);
 			foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map);
+			copy.name = src.name + "(Clone)";
 			copy.transform.localPosition = position;
 			copy.transform.localRotation = rotation;
 			List<GameObject> tree = new List<GameObject>();
