@@ -138,4 +138,251 @@ public class RaceJobsTest : RaceTest
 		Assert.Equal("2", Text("uicoins"));
 		NoErrors();
 	}
+
+	[Fact]
+	public void Job15_MagnetAndShieldPickUps_TwelveSeconds_ShieldedHitScores()
+	{
+		StartRace();
+		Do("axis 1", "run 0.1");
+		PickupAtCar(GoldManager.goldmanager.magnetPreformed);
+		PickupAtCar(GoldManager.goldmanager.invinciblePreformed);
+		Do("run 0.1");
+		Assert.True(PropManager.propManager.playerCarMagnet && PropManager.propManager.playerCarInvincible);
+		Assert.True(Obj("dun0").GetComponent<MeshRenderer>().enabled);
+
+		GameObject enemy = StandingEnemy(Car.tr.position);
+		Do("run 0.1");
+		Assert.Equal(1, Car.playerBlood);
+		Assert.Equal(1, enemy.GetComponent<EnemyController>().boolzhi);
+		Assert.Equal(int.Parse(Text("uikm")) + 100, int.Parse(Text("uiscore")));
+		Assert.Contains("sound: zhuangchesheng", Out);
+
+		Do("run 12");
+		Assert.False(PropManager.propManager.playerCarMagnet || PropManager.propManager.playerCarInvincible);
+		Assert.False(Obj("dun0").GetComponent<MeshRenderer>().enabled);
+		Assert.True(enemy == null);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job16_EnemiesSpawnAheadOnLanes_DriveOnAndAreToppedUpToFive()
+	{
+		StartRace();
+		Do("axis 1");
+		HashSet<string> roads = new HashSet<string>();
+		int most = 0;
+		for (int i = 0; i < 60; i++)
+		{
+			Do("run 0.5");
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
+			most = Mathf.Max(most, enemies.Length);
+			Assert.True(EnemyManager.enemtManager.enemyCarControlNumber <= 5);
+			foreach (GameObject e in enemies)
+			{
+				EnemySplineController spline = e.GetComponent<EnemySplineController>();
+				if (spline.EnemySplineRoot == null || e.GetComponent<EnemyController>().boolzhi == 1) continue;
+				roads.Add(e.name + spline.EnemySplineRoot.transform.parent.name);
+				Assert.Contains((float)System.Math.Round(e.transform.position.x, 2), new[] { -11f, 0f, 10f, 1000f });
+				Assert.True(e.transform.position.z > 900, e.name + " at " + e.transform.position);
+			}
+		}
+		Assert.True(most >= 4);
+		Assert.True(roads.Count > most, "no enemy went on to another road");
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job16_EnemiesSlowAhead_CrashIntoEachOther_WallsResetSpinners_GoneRoadsRecycle()
+	{
+		StartRace();
+		Do("axis 1", "run 2.2");
+		GameObject ahead = GameObject.FindGameObjectsWithTag("enemy")[0];
+		Assert.Equal(2, ahead.GetComponent<EnemyController>().shiftingState);
+		Assert.True(ahead.GetComponent<EnemyController>().EnemynaviAcceleration < EnemyManager.enemtManager.enemyInitialAcc);
+
+		Vector3 spot = Car.tr.position + new Vector3(-6.4f, 0, 200);
+		GameObject a = StandingEnemy(spot), b = StandingEnemy(spot);
+		Do("run 0.1");
+		Assert.True(a == null && b == null);
+		Assert.NotNull(Obj("baoza(Clone)"));
+
+		GameObject spinner = StandingEnemy(new Vector3(-13, 1, Car.tr.position.z + 200));
+		Do("run 0.1");
+		Assert.Equal(0f, spinner.GetComponent<EnemyController>().EnemynaviAcceleration);
+		Do("run 1.1");
+		Assert.True(spinner == null);
+
+		GameObject lost = StandingEnemy(spot);
+		Object.Destroy(lost.GetComponent<EnemySplineController>().EnemySplineRoot.transform.parent.gameObject);
+		Do("run 0.1");
+		Assert.True(lost == null);
+		NoErrors();
+	}
+
+	// Car 2 has two lives: bought with gold from the Android side, then into the race.
+	void RaceWithSecondCar()
+	{
+		Start();
+		UnityReceiveAndroidMsg.self.addCoin("5000");
+		Do("click playGame", "run 0.1", "click chooseCarsRight", "click buycar", "click shopGame", "run 4.3", "axis 1", "run 0.1");
+	}
+
+	[Fact]
+	public void Job17_CrashLosesALifeAndRevives_LastCrashEndsTheRunAndSaves()
+	{
+		RaceWithSecondCar();
+		Assert.Equal(2, Car.playerBlood);
+		Do("run 2");
+		string road = Car.naviSpline.transform.parent.name;
+		StandingEnemy(Car.tr.position);
+		Do("run 0.1");
+		Assert.Equal(1, Car.playerBlood);
+		Vector3 stopped = Car.tr.position;
+		Do("run 1");
+		Assert.Equal(stopped, Car.tr.position);
+		Do("run 0.6");
+		Assert.Equal(road, Car.naviSpline.transform.parent.name);
+		Assert.Equal(1, playerMove.PlayerMove.MoveStateVar);
+		Assert.NotNull(Obj("zhunbei0"));
+		Assert.True(Car.naviTime < 0.5f, "revived at " + Car.naviTime);
+		Assert.Single(GameObject.FindGameObjectsWithTag("enemy"));
+
+		Do("run 4.5");
+		UI_showzhuangtai.ui_showzhuangtai.igamegold = 7;
+		StandingEnemy(Car.tr.position);
+		Do("run 0.1");
+		Assert.Equal(0, Car.playerBlood);
+		Assert.NotNull(Obj("gameoverP"));
+		Assert.Null(Obj("gamecentreP"));
+		Assert.Equal("7", Text("u_gold"));
+		string score = Text("u_score");
+		Assert.Equal(score, PlayerPrefs.GetString("Scoring1"));
+		Assert.Equal(int.Parse(Text("u_distance")), PlayerPrefs.GetInt("distance1"));
+		Assert.Equal(7, PlayerPrefs.GetInt("singlegold1"));
+		Assert.Equal(7, PlayerPrefs.GetInt("gold"));
+		Assert.NotNull(Obj("texiaohuoyan"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job18_PauseFreezesTheCarEnemiesAndClock_ContinueGoesOn()
+	{
+		StartRace();
+		Do("axis 1", "run 1.5", "click pausegame", "run 0.1");
+		Assert.Contains("ShowAd(gamepause)", Out);
+		Assert.NotNull(Obj("gamezantingP"));
+		Vector3 car = Car.tr.position;
+		GameObject enemy = GameObject.FindGameObjectsWithTag("enemy")[0];
+		Vector3 enemyAt = enemy.transform.position;
+		UILabel clock = UI_showzhuangtai.ui_showzhuangtai.uiTime;
+		string stoppedAt = clock.text;
+		Do("run 2");
+		Assert.Equal(car, Car.tr.position);
+		Assert.Equal(enemyAt, enemy.transform.position);
+		Assert.Equal(stoppedAt, clock.text);
+		Do("click continuegame", "run 1.5");
+		Assert.Null(Obj("gamezantingP"));
+		Assert.True(Car.tr.position.z > car.z && enemy.transform.position.z > enemyAt.z);
+		Assert.NotEqual(stoppedAt, clock.text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job19_AfterTheRace_GiftAd_RestartInPlace_BackToTheMenus()
+	{
+		StartRace();
+		Do("axis 1");
+		StandingEnemy(Car.tr.position);
+		Do("run 2", "click libao");
+		Assert.Contains("ShowAd(gamegift)", Out);
+		Do("click instructions", "run 0.1");
+		Assert.Equal(new[] { "road_0", "road_1", "road_2", "road_3", "road_4", "road_5", "road_6", "road_7" }, Roads());
+		Assert.Equal("road_1", Car.naviSpline.transform.parent.name);
+		Assert.Equal(1, Car.playerBlood);
+		Assert.False(GameController.gameController.pauseTheGameSwitch);
+		Do("run 4.5");
+		Assert.True(Car.tr.position.z > Obj("road_1").transform.position.z + 10);
+		Do("click quitToxuanche", "run 0.1");
+		Assert.Equal("xuanche", Engine.CurrentScene);
+		Do("load testScene", "run 0.1", "click quitToHomepage", "run 0.1");
+		Assert.Equal("beginOption", Engine.CurrentScene);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job20_EveryTwoHundredSecondsTheSpeedRises()
+	{
+		StartRace();
+		Do("axis 1", "run 199");
+		Assert.Equal(1f, playerMove.PlayerMove.coefficientSpeed);
+		Do("run 1.5");
+		Assert.Equal(1.2f, playerMove.PlayerMove.coefficientSpeed, 3);
+		Assert.Equal(playerMove.PlayerMove.UniformVel * 1.2f, Car.naviAcceleration, 3);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Job24_CarAnimationsPlayOnTheSelectedCar()
+	{
+		RaceWithFirstCar(0.5f);
+		Animation animation = Car.carObj[0].animation;
+		Do("click donghuaMovePlay");
+		Assert.True(animation.IsPlaying("saiche1one"));
+		Do("click donghuaJiQiPlay");
+		Assert.True(animation.IsPlaying("saiche1two"));
+		Do("click donghuaChongCiPlay");
+		Assert.True(animation.IsPlaying("saiche1three"));
+		Do("click offsaicheAnimation");
+		Assert.False(animation.isPlaying);
+	}
+
+	[Fact]
+	public void Job25_Effects()
+	{
+		StartRace();
+		Do("axis 1");
+		LensFlare light = Car.carObj[0].transform.FindChild("weideng").GetComponent<LensFlare>();
+		float low = 1, high = 0;
+		GameObject power = PickupAtCar(GoldManager.goldmanager.magnetPreformed);
+		power.transform.position += new Vector3(-30, 0, 0);
+		Material sphere = power.transform.FindChild("Sphere003").renderer.material;
+		GameObject blast = (GameObject)Object.Instantiate(EffectsManager.effectsManager.baoza, Vector3.zero, Quaternion.identity);
+		EffectsManager.effectsManager.chijinbitexiao();
+		for (int i = 0; i < 20; i++)
+		{
+			Do("run 0.02");
+			low = Mathf.Min(low, light.brightness);
+			high = Mathf.Max(high, light.brightness);
+		}
+		Assert.True(low < 0.62f && high > 0.78f && low > 0.5f && high < 0.9f, low + " to " + high);
+		Assert.True(sphere.GetTextureOffset("_MainTex").y > 0);
+		Do("run 1.2");
+		Assert.True(blast == null);
+		GameObject coinEffect = Obj("shanchugoldTexiao(Clone)");
+		Do("run 0.4");
+		Assert.True(coinEffect == null);
+
+		Material flame = EffectsManager.effectsManager.playerWakeFlameMat;
+		Color calm = flame.GetColor("_TintColor");
+		Do("key w down", "run 0.1", "key w up", "run 1");
+		Color sprint = flame.GetColor("_TintColor");
+		Assert.True(sprint.r > calm.r + 0.5f, calm + " then " + sprint);
+
+		Transform camera = Obj("Main Camera").transform;
+		StandingEnemy(Car.tr.position);
+		Do("run 0.04");
+		Assert.True(Mathf.Abs(camera.position.x - Car.tr.position.x) > 0.001f);
+		Do("run 0.5");
+		Assert.Equal(Car.tr.position.x, camera.position.x, 3);
+
+		Do("load xuanche", "run 0.1");
+		Camera carCamera = Obj("carCamera").GetComponent<Camera>();
+		Rect before = carCamera.rect;
+		Assert.True(before.width > 0 && before.width < 1 && before.height > 0 && before.height < 1, before.ToString());
+		Obj("topLeft").transform.position += new Vector3(-1, 0, 0);
+		Do("run 0.02");
+		Assert.True(carCamera.rect.x < before.x && carCamera.rect.width > before.width);
+		Assert.Equal(carCamera.rect.height, carCamera.orthographicSize, 3);
+		NoErrors();
+	}
 }
