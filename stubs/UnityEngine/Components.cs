@@ -11,7 +11,6 @@ namespace UnityEngine
 		static int nextId;
 		[NonSerialized] internal readonly int id = ++nextId;
 		public bool enabled = true;
-		public bool isTrigger = true;
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
@@ -101,13 +100,11 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material sharedMaterial;
 		[NonSerialized] Material own;
 		// Like Unity, the first read gives this renderer a material of its own.
 		public Material material
 		{
-			get { if (own == null) own = new Material(sharedMaterial != null ? sharedMaterial.name : name); return own; }
-			set { own = value; }
+			get { if (own == null) own = new Material(name); return own; }
 		}
 	}
 
@@ -121,8 +118,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float duration = 1f;
-		public bool loop;
 		[NonSerialized] readonly double born = Engine.time;
-		public bool IsAlive(bool withChildren) { return loop || Engine.time - born < duration; }
+		public bool IsAlive(bool withChildren) { return Engine.time - born < duration; }
 	}
 }

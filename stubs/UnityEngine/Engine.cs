@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static void Print(string line) { Output.WriteLine(line); }
 
 		public static void RegisterScene(string name, Action build) { loaders[name] = build; }
-		public static bool HasScene(string name) { return loaders.ContainsKey(name); }
 		public static IEnumerable<GameObject> SceneObjects { get { return objects.FindAll(g => !g.destroyed); } }
 
 		// Takes an object and its children out of the scene: no messages, not found, until Instantiate copies it.

@@ -31,11 +31,6 @@ namespace UnityEngine
 		{
 			return Engine.Instantiate(original, position, rotation);
 		}
-		public static Object Instantiate(Object original)
-		{
-			GameObject go = original as GameObject ?? ((Component)original).gameObject;
-			return Engine.Instantiate(original, go.transform.position, go.transform.rotation);
-		}
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj, t); }
 	}
@@ -148,8 +143,6 @@ namespace UnityEngine
 		public Collider collider { get { return go.collider; } }
 	}
 
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		[NonSerialized] internal Transform mParent;
@@ -188,8 +181,7 @@ namespace UnityEngine
 			set { localRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }

@@ -17,7 +17,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
-		public static string loadedLevelName { get { return Engine.CurrentScene; } }
 		// Loads at the end of the frame.
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static void Quit()
@@ -37,12 +36,11 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, W, A, S, D, Space, Escape, Home, Return }
+	public enum KeyCode { None, Escape, Home }
 
 	public static class Input
 	{
@@ -55,9 +53,7 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return held.Contains(name.ToLowerInvariant()); }
 		public static bool GetKeyDown(string name) { return down.Contains(name.ToLowerInvariant()); }
 		public static bool GetKeyUp(string name) { return up.Contains(name.ToLowerInvariant()); }
-		public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
-		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString()); }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
@@ -72,7 +68,7 @@ namespace UnityEngine
 		public static void SetTouch(TouchPhase phase, float x, float y)
 		{
 			touches.Clear();
-			touches.Add(new Touch { fingerId = 0, phase = phase, position = new Vector2(x, y) });
+			touches.Add(new Touch { phase = phase, position = new Vector2(x, y) });
 		}
 		public static void ClearTouches() { touches.Clear(); }
 
