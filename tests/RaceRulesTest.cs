@@ -30,20 +30,24 @@ public class RaceRulesTest : RaceTest
 		Do("click pausegame");
 		Assert.Equal(2, Game.gamestate);
 		Assert.True(Ui.gamezantingP.activeInHierarchy && !Ui.gamecentreP.activeInHierarchy);
+		Assert.Equal(1, Ads("gamepause"));
 		Do("run 0.02");
 		Assert.Equal(3, Game.gamestate);
 		Assert.True(Game.pauseTheGameSwitch && Game.aloneControlEnemyContr);
 		float at = Car.naviTime, clock = Hud.fgametime;
+		Transform enemy = GameObject.FindGameObjectsWithTag("enemy")[0].transform;
+		Vector3 enemyAt = enemy.position;
 		Do("run 0.5");
 		Assert.Equal(at, Car.naviTime);
 		Assert.Equal(clock, Hud.fgametime);
+		Assert.Equal(enemyAt, enemy.position);
 
 		Do("click continuegame");
 		Assert.Equal(1, Game.gamestate);
 		Assert.False(Game.pauseTheGameSwitch || Game.aloneControlEnemyContr);
 		Assert.True(Ui.gamecentreP.activeInHierarchy && !Ui.gamezantingP.activeInHierarchy);
 		Do("run 0.1");
-		Assert.True(Car.naviTime > at);
+		Assert.True(Car.naviTime > at && enemy.position.z > enemyAt.z);
 
 		Do("click pausegame", "run 0.02");
 		Game.pauseAndReset = true; // as a game over leaves it
@@ -77,8 +81,8 @@ public class RaceRulesTest : RaceTest
 	[Fact]
 	public void Crash_WithLivesLeft_LosesOneFreezesAndRevivesOnItsRoad()
 	{
-		StartRace();
-		Car.playerBlood = 2;
+		RaceWithSecondCar();
+		Assert.Equal(2, Car.playerBlood);
 		Do("run 1");
 		string road = Car.naviSpline.transform.parent.name;
 		GameObject oldEnemy = GameObject.Find("diche0");

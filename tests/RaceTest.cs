@@ -11,6 +11,14 @@ public abstract class RaceTest : GameTest
 		Do("load testScene", pastCountdown ? "run 4.2" : "run 0.1");
 	}
 
+	// Car 2, with two lives, bought with gold from the Android side; then into the race past the countdown.
+	protected void RaceWithSecondCar()
+	{
+		Start();
+		UnityReceiveAndroidMsg.self.addCoin("5000");
+		Do("click playGame", "run 0.1", "click chooseCarsRight", "click buycar", "click shopGame", "run 4.3");
+	}
+
 	// An enemy car standing still at the given point of the race: a copy of the scene's enemy prefab,
 	// tagged and on a lane as EnemyManager's cars are, but not driving.
 	protected GameObject StandingEnemy(Vector3 position)
