@@ -42,6 +42,7 @@ public class GamePlayer
 				else Input.SetTouch((TouchPhase)Enum.Parse(typeof(TouchPhase), w[1], true), Num(w[2]), Num(w[3]));
 				break;
 			case "tilt": Input.acceleration = new Vector3(0, Num(w[1]), 0); break;
+			case "steer": PlayerController.instance.playerControllerMode = w[1] == "touch"; break;
 			case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), w[1], true); break;
 			case "show": Show.Screen(); break;
 			case "prefs":

@@ -15,7 +15,8 @@ public static class Program
 		{
 			if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
-			if (!player.Execute(line)) break;
+			try { if (!player.Execute(line)) break; }
+			catch (Exception e) { Console.WriteLine("error: " + e.Message); }
 		}
 		return 0;
 	}

@@ -89,8 +89,7 @@ public class RaceJobsTest : RaceTest
 		Do("platform Android", "tilt 1", "run 0.1");
 		Assert.Equal(-6.4f, Car.tr.position.x, 2);
 
-		Car.playerControllerMode = true; // the touch mode
-		Do("touch stationary 700 50", "run 1");
+		Do("steer touch", "touch stationary 700 50", "run 1");
 		Assert.Equal(8f, Car.tr.position.x, 2);
 		Assert.NotNull(Obj("tuoweiR"));
 		NoErrors();
