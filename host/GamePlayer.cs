@@ -67,7 +67,11 @@ public class GamePlayer
 				MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
 				if (m == null) continue;
 				try { m.Invoke(b, null); }
-				catch (TargetInvocationException e) { Engine.Print("exception in " + method + ": " + e.InnerException.Message); }
+				catch (TargetInvocationException e)
+				{
+					Engine.Errors.Add(method + ": " + e.InnerException);
+					Engine.Print("exception in " + method + ": " + e.InnerException.Message);
+				}
 				return;
 			}
 		}
