@@ -78,9 +78,9 @@ public class EnemySplineController : MonoBehaviour
 		EnemymTransforms = new Transform[EnemySplineRoot.transform.childCount];
 		for( int i = 0; i < EnemySplineRoot.transform.childCount; i++ )
 		{
-			// Pivots are found by name as "pivot" plus a two-digit number starting at
+			// Pivots are found by name as enemyChildName plus a two-digit number starting at
 			// EnemychildIndex, e.g. pivot01, pivot02; a missing name leaves a null entry.
-			EnemymTransforms[i] = EnemySplineRoot.transform.Find( "pivot" + string.Format( "{0:D2}", EnemychildIndex + i ) );
+			EnemymTransforms[i] = EnemySplineRoot.transform.Find( enemyChildName + string.Format( "{0:D2}", EnemychildIndex + i ) );
 		}
 		EnemySetup(gameObject);
 	}
@@ -198,9 +198,8 @@ public class EnemySplineController : MonoBehaviour
 			if (EnemyuseNewMeth == false) {
 				EnemymSplineInterp.EnemySetAutoCloseMode( singlePercent * i );
 			} else {
-				// After the loop i equals Length, one past the end of arrive, so this branch
-				// indexes out of range.
-				EnemymSplineInterp.EnemySetAutoCloseMode( arrive[i] );
+				// The closing segment back to the first pivot takes time in proportion to its length.
+				EnemymSplineInterp.EnemySetAutoCloseMode( arrive[i - 1] + Vector3.Distance( EnemymTransforms[0].position, EnemymTransforms[i - 1].position ) / singlePercents * snum );
 			}
 		}
 	}
@@ -238,7 +237,7 @@ public class EnemySplineController : MonoBehaviour
 
 	//按顺序重命名子物体
 	[ContextMenu("Enemy rename children")]
-	void EnemyRenameChildren(Transform[] EnemymTransforms)
+	void EnemyRenameChildren()
 	{
 		for( int i = 0; i < EnemymTransforms.Length; i++ )
 		{

@@ -123,7 +123,7 @@ public class SplineController : MonoBehaviour {
 		{
 			if(OrientationMode == eOrientationMode.NODE)
 			{
-				//Add spline points with OrientationMode = None
+				//Add spline points with OrientationMode = NODE
 				if(!useNewMeth){
 				mSplineInterp.AddPoint(mTransforms[i].position, mTransforms[i].rotation, step * i, new Vector2(0,1));
 				}else{
@@ -170,7 +170,7 @@ public class SplineController : MonoBehaviour {
 				// which is Duration.
 				mSplineInterp.SetAutoCloseMode(step * i);
 			}else{
-				mSplineInterp.SetAutoCloseMode(timelist[i]);
+				mSplineInterp.SetAutoCloseMode(timelist[i-1]+Vector3.Distance(mTransforms[0].position,mTransforms[i-1].position)/a*TimeScale);
 				
 			}
 		}

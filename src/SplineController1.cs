@@ -139,7 +139,7 @@ public class SplineController1 : MonoBehaviour
 			if(!useNewMeth1){
 				mSplineInterp1.SetAutoCloseMode1(mTimeIncrement*(mTransforms1.Length));
 			}else{
-				mSplineInterp1.SetAutoCloseMode1(distanceArr[mTransforms1.Length]);	
+				mSplineInterp1.SetAutoCloseMode1(distanceArr[mTransforms1.Length-1]+Vector3.Distance(mTransforms1[0].position,mTransforms1[mTransforms1.Length-1].position)/averageLength*perLength);	
 			}
 		}
 	}

@@ -67,7 +67,7 @@ public class UI_shopGame : MonoBehaviour {
 	oldLocalm.x = Input.GetTouch(0).position.x;
 	oldLocalm.y = Input.GetTouch(0).position.y;
 	teachedm = true;
-	}	else if(Input.GetTouch(0).phase == TouchPhase.Ended)
+	}	else if(Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
 	{
 		teachedm = false;
 		}

@@ -203,7 +203,7 @@ public class goldSplineController : MonoBehaviour {
 					if (!golduseNewMeth)
 					goldmSplineInterp.goldSetAutoCloseMode(segmentTime*i);
 					else
-					goldmSplineInterp.goldSetAutoCloseMode(arrivalTimes[i]);
+					goldmSplineInterp.goldSetAutoCloseMode(arrivalTimes[i-1] + Vector3.Distance(goldmTransforms[0].position, goldmTransforms[i-1].position) / totalSeconds * secondsWeight);
 				}
 			
 		}	

@@ -86,6 +86,47 @@ public class SplineRulesTest
 		FollowsPivots(byDistance, t => c.EnemygetPointAtTime(t, car).Enemyp, t => c.EnemygetPoint(t / D));
 	}
 
+	// A closed path with the new method reaches the last pivot at Duration, then goes back to the
+	// first pivot in the time its length takes at the same pace.
+	[Fact]
+	public void ClosedSplinesReturnToTheFirstPivot()
+	{
+		float length = 0;
+		for (int i = 1; i < P.Length; i++) length += Vector3.Distance(P[i], P[i - 1]);
+		float close = D * (1 + Vector3.Distance(P[0], P[P.Length - 1]) / length);
+		Action<Func<float, Vector3>, string> closes = (at, what) => { Near(P[P.Length - 1], at(D), what + " last pivot"); Near(P[0], at(close), what + " closed"); };
+
+		GameObject points = Points();
+		points.AddComponent<SplineInterpolator>();
+		SplineController road = points.AddComponent<SplineController>();
+		road.SplineRoot = points; road.Duration = D; road.useNewMeth = true; road.AutoClose = true;
+		road.GetAllChildAndInit();
+		closes(t => road.getPoint(t / D), "road");
+
+		points = Points();
+		points.AddComponent<SplineInterpolator1>();
+		SplineController1 menu = points.AddComponent<SplineController1>();
+		menu.SplineRoot1 = points; menu.Duration1 = D; menu.useNewMeth1 = true; menu.AutoClose1 = true;
+		menu.GetAllChildAndInit1();
+		closes(t => menu.getPoint1(t / D), "menu");
+
+		points = Points();
+		GameObject car = new GameObject("car");
+		car.AddComponent<EnemySplineInterpolator>();
+		EnemySplineController enemy = car.AddComponent<EnemySplineController>();
+		enemy.EnemySplineRoot = points; enemy.EnemyDuration = D; enemy.EnemyuseNewMeth = true; enemy.EnemyAutoClose = true;
+		enemy.EnemyGetAllChildAndInit();
+		closes(t => enemy.EnemygetPoint(t / D), "enemy");
+
+		points = Points();
+		GameObject coin = new GameObject("coin");
+		coin.AddComponent<goldSplineInterpolator>();
+		goldSplineController gold = coin.AddComponent<goldSplineController>();
+		gold.goldSplineRoot = points; gold.goldDuration = D; gold.golduseNewMeth = true; gold.goldAutoClose = true;
+		gold.goldGetAllChildAndInit();
+		closes(t => gold.goldgetPoint(t / D), "gold");
+	}
+
 	// Coins are placed by time: the index is first set from the distance cunzhi*t, and past the
 	// end the coin stays on the last pivot.
 	[Fact]
