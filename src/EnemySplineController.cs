@@ -267,7 +267,7 @@ public class EnemySplineController : MonoBehaviour
 				previousChilds = currentChild;
 				if (dic>=dTime)
 				{
-					EnemymSplineInterp.EnemymCurrentIdx = i+1;
+					EnemymSplineInterp.EnemymCurrentIdx = i;
 					break;
 				}
 			}
