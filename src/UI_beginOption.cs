@@ -17,7 +17,7 @@ public class UI_beginOption : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		AdunionIns.Instance.ShowBannerAdCs(7);
+		AdunionIns.Instance.ShowBannerAdCs(AdUnionBannerPos.POS_MID_BOTTOM);
 		StartCoroutine (showAdsOnGameStart());
     	AdunionIns.Instance.ShowPrizeCs(5, 1);
 		// jingyin is 1 for sound on, 0 for muted; an unset key reads 0, so sound starts muted.

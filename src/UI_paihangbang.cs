@@ -19,7 +19,7 @@ public class UI_paihangbang : MonoBehaviour {
 		initialPaihangbang ();
 		// The stored 0/1 sound flag is used directly as volume.
 		yinxiao.GetComponent<AudioSource>().volume =PlayerPrefs.GetInt("jingyin");
-	AdunionIns.Instance.ShowBannerAdCs(7);
+	AdunionIns.Instance.ShowBannerAdCs(AdUnionBannerPos.POS_MID_BOTTOM);
 	}
 	
 	// Update is called once per frame

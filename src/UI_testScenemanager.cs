@@ -23,7 +23,7 @@ public class UI_testScenemanager : MonoBehaviour {
 	public GameObject[] yinxiao;
 	// Use this for initialization
 	void Start () {
-		AdunionIns.Instance.ShowBannerAdCs(7);
+		AdunionIns.Instance.ShowBannerAdCs(AdUnionBannerPos.POS_MID_BOTTOM);
 		ui_testScenemanager = this;
 		initialdaojuint();
 		kaiguanyinxiao();

@@ -22,7 +22,7 @@ public class UI_xuanchemanager : MonoBehaviour {
 	float[] lifes = new float[]{1,2,3};
 	// Use this for initialization
 	void Start () {
-		AdunionIns.Instance.ShowBannerAdCs(7);
+		AdunionIns.Instance.ShowBannerAdCs(AdUnionBannerPos.POS_MID_BOTTOM);
 	ui_xuanchemanager = this;
 	kaiguanyinxiao();
 	}
