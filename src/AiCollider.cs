@@ -20,7 +20,7 @@ public class AiCollider : MonoBehaviour {
 	{
 		if(oher.tag=="enemy")
 		{
-			GameObject bz =(GameObject)Instantiate(EffectsManager.effectsManager.baoza,gameObject.transform.position,Quaternion.identity);
+			Instantiate(EffectsManager.effectsManager.baoza,gameObject.transform.position,Quaternion.identity);
 			EnemyManager.enemtManager.recycleEnemyCar(oher.gameObject);
 			EnemyManager.enemtManager.recycleEnemyCar(gameObject);
 		}

@@ -248,7 +248,7 @@ public class EnemyController : MonoBehaviour {
             enemyCarXuanZhuan = i * zuoyouPD;
         }
         yield return new WaitForSeconds(0.01f);
-        GameObject blast = (GameObject)Instantiate(EffectsManager.effectsManager.baoza, transform.position, Quaternion.identity);
+        Instantiate(EffectsManager.effectsManager.baoza, transform.position, Quaternion.identity);
         // After the spin the car is destroyed and counted off, so the manager spawns a
         // replacement.
         EnemyManager.enemtManager.recycleEnemyCar(this.gameObject);

@@ -140,7 +140,6 @@ public class EnemySplineController : MonoBehaviour
 
 		float[] arrive = new float[EnemymTransforms.Length];
 		int num = 0;
-		float snum = EnemyAutoClose ? EnemyDuration / EnemymTransforms.Length : EnemyDuration / (EnemymTransforms.Length - 1);
 
 		eprevious = null;
 		num = 0;
@@ -153,8 +152,8 @@ public class EnemySplineController : MonoBehaviour
 				num++;
 			}else{
 				// Time for this segment in proportion to its length: segment / average segment *
-				// average time. E.g. a segment twice the average takes twice snum.
-				float xxx = (Vector3.Distance (child.position, eprevious.position) / singlePercents) * snum;
+				// average time. E.g. a segment twice the average takes twice singlePercent.
+				float xxx = (Vector3.Distance (child.position, eprevious.position) / singlePercents) * singlePercent;
 				arrive [num] = xxx+arrive [num-1];
 				num++;
 				eprevious = child;
@@ -199,7 +198,7 @@ public class EnemySplineController : MonoBehaviour
 				EnemymSplineInterp.EnemySetAutoCloseMode( singlePercent * i );
 			} else {
 				// The closing segment back to the first pivot takes time in proportion to its length.
-				EnemymSplineInterp.EnemySetAutoCloseMode( arrive[i - 1] + Vector3.Distance( EnemymTransforms[0].position, EnemymTransforms[i - 1].position ) / singlePercents * snum );
+				EnemymSplineInterp.EnemySetAutoCloseMode( arrive[i - 1] + Vector3.Distance( EnemymTransforms[0].position, EnemymTransforms[i - 1].position ) / singlePercents * singlePercent );
 			}
 		}
 	}

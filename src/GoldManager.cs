@@ -52,8 +52,7 @@ public class GoldManager : MonoBehaviour {
 				GameObject linshi = Instantiate(goldParent,new Vector3(1000,0,0),Quaternion.Euler(270,0,0))as GameObject;
 
 				linshi.transform.parent = GameObject.Find(cstr).gameObject.transform;
-				string calmStr= cstr;
-				string[] spliters =calmStr.Split(new char[] { '_' });
+				string[] spliters =cstr.Split(new char[] { '_' });
 				int splitid= int.Parse(spliters[1]);
 				linshi.gameObject.name="goldfuji"+string.Format("{0:D2}",splitid);
 				// The upper bound is exclusive, so the value is 0–2. It is chosen once per group
@@ -64,8 +63,7 @@ public class GoldManager : MonoBehaviour {
 					GameObject linshii = Instantiate(goldyuzhi,new Vector3(1000,0,0),Quaternion.Euler(270,0,0))as GameObject;
 
 					//切图的关键步骤
-					string calmStrl= cstr;
-					string[] splitersl =calmStrl.Split(new char[] { '_' });
+					string[] splitersl =cstr.Split(new char[] { '_' });
 					int splitidl= int.Parse(splitersl[1]);
 					// Both branches run the same steps.
 					if(createswtich == 0){									//选出第一个，以便于拿borderskeleton中1的s曲线
@@ -105,8 +103,7 @@ public class GoldManager : MonoBehaviour {
 	/// </summary>
 	public void createmagnet(string cstr){//创建道具_磁铁
 		GameObject linshiii = Instantiate(magnetPreformed,new Vector3(1000,0,0),Quaternion.Euler(0,0,0))as GameObject;
-		string calmStrl= cstr;
-		string[] splitersl =calmStrl.Split(new char[] { '_' });
+		string[] splitersl =cstr.Split(new char[] { '_' });
 		int splitidl= int.Parse(splitersl[1]);
 		linshiii.gameObject.name="xijin"+string.Format("{0:D2}",splitidl);
 
@@ -117,8 +114,7 @@ public class GoldManager : MonoBehaviour {
 	}
 	public void createsprint(string cstr){//创建道具_冲刺
 		GameObject linshiii = Instantiate(sprintPreformed,new Vector3(1000,0,0),Quaternion.Euler(0,0,0))as GameObject;
-		string calmStrl= cstr;
-		string[] splitersl =calmStrl.Split(new char[] { '_' });
+		string[] splitersl =cstr.Split(new char[] { '_' });
 		int splitidl= int.Parse(splitersl[1]);
 		linshiii.gameObject.name="chong"+string.Format("{0:D2}",splitidl);
 		
@@ -130,8 +126,7 @@ public class GoldManager : MonoBehaviour {
 
 	public void createInvincible(string cstr){//创建道具_无敌
 		GameObject linshiii = Instantiate(invinciblePreformed,new Vector3(1000,0,0),Quaternion.Euler(0,0,0))as GameObject;
-		string calmStrl= cstr;
-		string[] splitersl =calmStrl.Split(new char[] { '_' });
+		string[] splitersl =cstr.Split(new char[] { '_' });
 		int splitidl= int.Parse(splitersl[1]);
 		linshiii.gameObject.name="wudi"+string.Format("{0:D2}",splitidl);
 		

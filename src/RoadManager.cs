@@ -478,8 +478,7 @@ public class RoadManager : MonoBehaviour {
 	}
 
 	public GameObject getGoldObj(int roadid){
-		GameObject obj= GameObject.Find("road_"+roadid).transform.FindChild("points").gameObject;
-		return obj;
+		return GameObject.Find("road_"+roadid).transform.FindChild("points").gameObject;
 		
 	}
 }

@@ -87,14 +87,13 @@ public class SplineController : MonoBehaviour {
 		}
 		
 		
-		// Time per segment is its length over the average length, times TimeScale. Segments 10 and
+		// Time per segment is its length over the average length, times step. Segments 10 and
 		// 30 with Duration 10 give a=20 and times 0, 2.5 and 10.
 		float a=AutoClose?totalDis/mTransforms.Length:totalDis/(mTransforms.Length-1);
 		lastChilid=null;
 		
 		int index=0;
 		float[] timelist=new float[mTransforms.Length];
-		float TimeScale=AutoClose?Duration/mTransforms.Length:Duration/(mTransforms.Length-1);
 		foreach(Transform t in mTransforms){
 			if(lastChilid==null)
 			{
@@ -104,7 +103,7 @@ public class SplineController : MonoBehaviour {
 			}
 			else
 			{
-				float dis=Vector3.Distance(t.position,lastChilid.position)/a*TimeScale ;
+				float dis=Vector3.Distance(t.position,lastChilid.position)/a*step ;
 				timelist[index]=dis+timelist[index-1];
 				
 				index++;
@@ -170,7 +169,7 @@ public class SplineController : MonoBehaviour {
 				// which is Duration.
 				mSplineInterp.SetAutoCloseMode(step * i);
 			}else{
-				mSplineInterp.SetAutoCloseMode(timelist[i-1]+Vector3.Distance(mTransforms[0].position,mTransforms[i-1].position)/a*TimeScale);
+				mSplineInterp.SetAutoCloseMode(timelist[i-1]+Vector3.Distance(mTransforms[0].position,mTransforms[i-1].position)/a*step);
 				
 			}
 		}

@@ -73,7 +73,6 @@ public class SplineController1 : MonoBehaviour
 		float[] distanceArr = new float[mTransforms1.Length];
 		int index=0;
 
-		float perLength=AutoClose1 ? Duration1 /mTransforms1.Length : Duration1 / ( mTransforms1.Length - 1 );
 		float averageLength=0;
 
 		foreach ( Transform pt in mTransforms1 ) {
@@ -97,7 +96,7 @@ public class SplineController1 : MonoBehaviour
 			}else{
 				// Segment time is proportional to its length. With segments of 2 and 6 and
 				// Duration1 4, the average is 4, so the arrival times are 0, 1 and 4.
-				float tempLength=Vector3.Distance(pt.position,prevTransform.position)/averageLength*perLength;
+				float tempLength=Vector3.Distance(pt.position,prevTransform.position)/averageLength*mTimeIncrement;
 				distanceArr[index]=tempLength+distanceArr[index-1];
 				index++;
 				prevTransform=pt;
@@ -139,7 +138,7 @@ public class SplineController1 : MonoBehaviour
 			if(!useNewMeth1){
 				mSplineInterp1.SetAutoCloseMode1(mTimeIncrement*(mTransforms1.Length));
 			}else{
-				mSplineInterp1.SetAutoCloseMode1(distanceArr[mTransforms1.Length-1]+Vector3.Distance(mTransforms1[0].position,mTransforms1[mTransforms1.Length-1].position)/averageLength*perLength);	
+				mSplineInterp1.SetAutoCloseMode1(distanceArr[mTransforms1.Length-1]+Vector3.Distance(mTransforms1[0].position,mTransforms1[mTransforms1.Length-1].position)/averageLength*mTimeIncrement);	
 			}
 		}
 	}

@@ -114,10 +114,6 @@ public class goldSplineController : MonoBehaviour {
 			float totalDist = 0f;
 			float[] arrivalTimes = new float[goldmTransforms.Length];	
 			int index = 0;
-			// This is the same value as segmentTime. A duration of 10 over 5 open points gives 2.5
-			// s, or 2 s when closed, because the closing segment takes a share. Open splines need
-			// at least two points.
-			float secondsWeight = goldAutoClose ? goldDuration/goldmTransforms.Length : goldDuration/(goldmTransforms.Length-1);
 			float totalSeconds = 0f;
 			
 			foreach (Transform trans in goldmTransforms)
@@ -155,7 +151,7 @@ public class goldSplineController : MonoBehaviour {
 					// Each segment's time is scaled by its length over the mean. Lengths 10 and 30
 					// with duration 8 give mean 20 and weight 4, so the times are 2 and 6 and the
 					// arrivals are 0, 2 and 8.
-					float dist = Vector3.Distance(trans.position, curTransform.position) / totalSeconds * secondsWeight;
+					float dist = Vector3.Distance(trans.position, curTransform.position) / totalSeconds * segmentTime;
 			
 					arrivalTimes[index] = dist + arrivalTimes[index-1];
 					index++;
@@ -203,7 +199,7 @@ public class goldSplineController : MonoBehaviour {
 					if (!golduseNewMeth)
 					goldmSplineInterp.goldSetAutoCloseMode(segmentTime*i);
 					else
-					goldmSplineInterp.goldSetAutoCloseMode(arrivalTimes[i-1] + Vector3.Distance(goldmTransforms[0].position, goldmTransforms[i-1].position) / totalSeconds * secondsWeight);
+					goldmSplineInterp.goldSetAutoCloseMode(arrivalTimes[i-1] + Vector3.Distance(goldmTransforms[0].position, goldmTransforms[i-1].position) / totalSeconds * segmentTime);
 				}
 			
 		}	
