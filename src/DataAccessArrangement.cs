@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DataAccessArrangement : MonoBehaviour {
 
-	string sss = string.Empty;
+	string scoring1 = string.Empty;
 
 	/// <summary>
 	/// GetString returns an empty string for a missing key. Because the defaults write "0" to
@@ -10,8 +10,8 @@ public class DataAccessArrangement : MonoBehaviour {
 	/// </summary>
 	void Awake()
 		{
-		sss = PlayerPrefs.GetString ("Scoring1");
-		if(sss == string.Empty)
+		scoring1 = PlayerPrefs.GetString ("Scoring1");
+		if(scoring1 == string.Empty)
 		{
 		initialDataAccessArrangement ();
 			}

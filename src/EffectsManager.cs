@@ -76,8 +76,8 @@ public class EffectsManager : MonoBehaviour {
 	public void chijinbitexiao()
 	{
 	// The effect spawns 0.3 above the slot and is parented to it so it follows the car.
-	GameObject gg = (GameObject)Instantiate (shanchugoldTexiao, goldVacancy.position+new Vector3(0,0.3f,0), Quaternion.identity);
-		gg.transform.parent =goldVacancy;
+	GameObject goldTexiao = (GameObject)Instantiate (shanchugoldTexiao, goldVacancy.position+new Vector3(0,0.3f,0), Quaternion.identity);
+		goldTexiao.transform.parent =goldVacancy;
 	}
 
 	//加速风效果

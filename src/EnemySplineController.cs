@@ -153,8 +153,8 @@ public class EnemySplineController : MonoBehaviour
 			}else{
 				// Time for this segment in proportion to its length: segment / average segment *
 				// average time. E.g. a segment twice the average takes twice singlePercent.
-				float xxx = (Vector3.Distance (child.position, eprevious.position) / singlePercents) * singlePercent;
-				arrive [num] = xxx+arrive [num-1];
+				float segmentTime = (Vector3.Distance (child.position, eprevious.position) / singlePercents) * singlePercent;
+				arrive [num] = segmentTime+arrive [num-1];
 				num++;
 				eprevious = child;
 			}

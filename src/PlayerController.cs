@@ -228,16 +228,16 @@ public class PlayerController : MonoBehaviour {
 		{
 			if( Input.touchCount >0)	//判断是否有触摸
 			{
-				Vector3 m_touchSprint = Input.GetTouch(0).position;
+				Vector3 m_touchPos = Input.GetTouch(0).position;
 				// A touch outside both zones leaves position and rotation unchanged; they only
 				// return to centre when no finger is down.
-				if(leftArea.Contains(m_touchSprint)) //判断触摸范围内
+				if(leftArea.Contains(m_touchPos)) //判断触摸范围内
                 {
 					handControlPos(-1);	
 					handControlRot_Z(-1);	//转向左
                     handControlSideRot(-1); //侧面旋转赋值
 				}
-				else if(rightArea.Contains(m_touchSprint))
+				else if(rightArea.Contains(m_touchPos))
 				{
 					handControlPos(1);	
 					handControlRot_Z(1);	//转向右
@@ -436,10 +436,10 @@ public class PlayerController : MonoBehaviour {
     {
         // The road parent's name is expected in the form prefix_number; a name without an
         // underscore or with a non-numeric second part throws here.
-        string buling = naviSpline.transform.parent.name;
-        string[] daying = buling.Split("_"[0]);
-        int dying = int.Parse(daying[1]);
-        RoadManager.roadManager.getPlayerSurplusLife(dying);
+        string roadName = naviSpline.transform.parent.name;
+        string[] words = roadName.Split("_"[0]);
+        int roadID = int.Parse(words[1]);
+        RoadManager.roadManager.getPlayerSurplusLife(roadID);
         playerMove.PlayerMove.RestMoveState(false);
         playerConntReset(0);
         EnemyManager.enemtManager.resetEnenmyManager();

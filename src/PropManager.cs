@@ -28,9 +28,9 @@ public class PropManager : MonoBehaviour
 
     public void initializeGoldManager(string str, float dairu)
     {
-        GameObject gold = GameObject.Find(str);
+        GameObject road = GameObject.Find(str);
         
-        if (gold.GetComponent<RoadProperty>().roadWhetherGold == 0)
+        if (road.GetComponent<RoadProperty>().roadWhetherGold == 0)
         {
             // The coin count is the passed-in length divided by ten times linshijia, rounded down.
             GoldManager.goldmanager.createGold(str, Mathf.FloorToInt(dairu / (GoldManager.goldmanager.linshijia * 10)));
@@ -38,9 +38,9 @@ public class PropManager : MonoBehaviour
     }
     public void initializedaojuManager(string str)
     {
-        GameObject gold = GameObject.Find(str);
+        GameObject road = GameObject.Find(str);
         
-        if (gold.GetComponent<RoadProperty>().roadWhetherProp == 0)
+        if (road.GetComponent<RoadProperty>().roadWhetherProp == 0)
         {
             // Random.Range with integer bounds excludes the upper bound, so each of the three
             // pick-ups has an equal one-in-three chance.

@@ -48,9 +48,9 @@ public class RoadManager : MonoBehaviour {
 	
 	public float totalDis2=0;
 	
-	private List<Transform> p=new List<Transform>();
-	private List<Transform> p1=new List<Transform>();
-	private List<Transform> f=new List<Transform>();
+	private List<Transform> linePivots1=new List<Transform>();
+	private List<Transform> linePivots2=new List<Transform>();
+	private List<Transform> linePivots0=new List<Transform>();
 	
 	public int roadlineint=3;
 	public GameObject eCarCopyline;
@@ -379,37 +379,37 @@ public class RoadManager : MonoBehaviour {
 	public void EnemypivotReset1(GameObject gameObject){
 		// Lists are rebuilt on each call. Lane 1 follows base pivots offset by leftMaxDistance and
 		// lane 2 by rightMaxDistance. Other lane numbers are left where they were copied.
-		f=new List<Transform>();
-		p=new List<Transform>();
-		p1=new List<Transform>();
+		linePivots0=new List<Transform>();
+		linePivots1=new List<Transform>();
+		linePivots2=new List<Transform>();
 		Transform childObjcet=gameObject.transform;
 		for(int i=1;i<roadlineint;i++)
 		{
 			foreach(Transform child in childObjcet.FindChild ("enemypoints"+i) ){
 			   
 				if(i==1){
-					p.Add (child);
+					linePivots1.Add (child);
 				}else if(i==2){
-					p1.Add (child);
+					linePivots2.Add (child);
 				}
 			}
 		
 		}
         foreach(Transform child1 in childObjcet.FindChild ("enemypoints0") ){
 			
-					f.Add (child1);
+					linePivots0.Add (child1);
 			
 		}
 		
-		for(int i=0;i<p.Count;i++){
+		for(int i=0;i<linePivots1.Count;i++){
 			
 			// For a base pivot at local (0,0,20) whose right is (1,0,0), lane 1 lands at
 			// (-11,0,20) and lane 2 at (10,0,20).
-			p[i].localPosition=f[i].localPosition+f[i].right*leftMaxDistance;
+			linePivots1[i].localPosition=linePivots0[i].localPosition+linePivots0[i].right*leftMaxDistance;
 			
 		}
-		for(int j=0;j<p1.Count;j++){
-			p1[j].localPosition=f[j].localPosition+f[j].right*rightMaxDistance;
+		for(int j=0;j<linePivots2.Count;j++){
+			linePivots2[j].localPosition=linePivots0[j].localPosition+linePivots0[j].right*rightMaxDistance;
 			
 		}
 		
@@ -466,13 +466,13 @@ public class RoadManager : MonoBehaviour {
 	public GameObject getNextRoadOverallLength(){
 		 // The parent must be named "road_<number>", or int.Parse throws. The result is null when
 		 // the next piece has not been placed yet.
-		 string name=PlayerController.instance.naviSpline.transform.parent.name;
-			string[] name4=name.Split("_"[0]);
-			int names=int.Parse(name4[1]);
-		if(GameObject.Find("road_"+(names+1))==null){
+		 string roadName=PlayerController.instance.naviSpline.transform.parent.name;
+			string[] words=roadName.Split("_"[0]);
+			int roadID=int.Parse(words[1]);
+		if(GameObject.Find("road_"+(roadID+1))==null){
 			return null;
 		}else{
-			return GameObject.Find("road_"+(names+1));
+			return GameObject.Find("road_"+(roadID+1));
 		}
 		
 	}

@@ -288,13 +288,13 @@ public class RoadManager1 : MonoBehaviour {
 	
 	
 	public GameObject getNextRoadOverallLength1(){
-		 string name=PlayerController1.instance1.naviSpline1.transform.parent.name;
-			string[] name4=name.Split("_"[0]);
-			int names=int.Parse(name4[1]);
-		if(GameObject.Find("road_"+(names+1))==null){
+		 string roadName=PlayerController1.instance1.naviSpline1.transform.parent.name;
+			string[] words=roadName.Split("_"[0]);
+			int roadID=int.Parse(words[1]);
+		if(GameObject.Find("road_"+(roadID+1))==null){
 			return null;
 		}else{
-			return GameObject.Find("road_"+(names+1));
+			return GameObject.Find("road_"+(roadID+1));
 		}
 		
 	}

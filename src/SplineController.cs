@@ -88,8 +88,8 @@ public class SplineController : MonoBehaviour {
 		
 		
 		// Time per segment is its length over the average length, times step. Segments 10 and
-		// 30 with Duration 10 give a=20 and times 0, 2.5 and 10.
-		float a=AutoClose?totalDis/mTransforms.Length:totalDis/(mTransforms.Length-1);
+		// 30 with Duration 10 give averageDis=20 and times 0, 2.5 and 10.
+		float averageDis=AutoClose?totalDis/mTransforms.Length:totalDis/(mTransforms.Length-1);
 		lastChilid=null;
 		
 		int index=0;
@@ -103,8 +103,8 @@ public class SplineController : MonoBehaviour {
 			}
 			else
 			{
-				float dis=Vector3.Distance(t.position,lastChilid.position)/a*step ;
-				timelist[index]=dis+timelist[index-1];
+				float segmentTime=Vector3.Distance(t.position,lastChilid.position)/averageDis*step ;
+				timelist[index]=segmentTime+timelist[index-1];
 				
 				index++;
 				lastChilid=t;
@@ -169,7 +169,7 @@ public class SplineController : MonoBehaviour {
 				// which is Duration.
 				mSplineInterp.SetAutoCloseMode(step * i);
 			}else{
-				mSplineInterp.SetAutoCloseMode(timelist[i-1]+Vector3.Distance(mTransforms[0].position,mTransforms[i-1].position)/a*step);
+				mSplineInterp.SetAutoCloseMode(timelist[i-1]+Vector3.Distance(mTransforms[0].position,mTransforms[i-1].position)/averageDis*step);
 				
 			}
 		}

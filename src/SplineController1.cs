@@ -70,7 +70,7 @@ public class SplineController1 : MonoBehaviour
 
 		Transform prevTransform = null;
 		float totalDistance = 0;
-		float[] distanceArr = new float[mTransforms1.Length];
+		float[] arrivalTimes = new float[mTransforms1.Length];
 		int index=0;
 
 		float averageLength=0;
@@ -91,13 +91,13 @@ public class SplineController1 : MonoBehaviour
 		foreach ( Transform pt in mTransforms1 ) {
 			if ( prevTransform == null ) {
 				prevTransform = pt;
-				distanceArr[index]=0;
+				arrivalTimes[index]=0;
 				index++;
 			}else{
 				// Segment time is proportional to its length. With segments of 2 and 6 and
 				// Duration1 4, the average is 4, so the arrival times are 0, 1 and 4.
-				float tempLength=Vector3.Distance(pt.position,prevTransform.position)/averageLength*mTimeIncrement;
-				distanceArr[index]=tempLength+distanceArr[index-1];
+				float segmentTime=Vector3.Distance(pt.position,prevTransform.position)/averageLength*mTimeIncrement;
+				arrivalTimes[index]=segmentTime+arrivalTimes[index-1];
 				index++;
 				prevTransform=pt;
 			}
@@ -110,7 +110,7 @@ public class SplineController1 : MonoBehaviour
 				if(!useNewMeth1){
 					mSplineInterp1.AddPoint1(mTransforms1[i].position, mTransforms1[i].rotation, mTimeIncrement * i, new Vector2( 0, 1 ));
 				}else{
-					mSplineInterp1.AddPoint1(mTransforms1[i].position, mTransforms1[i].rotation, distanceArr[i], new Vector2( 0, 1 ));
+					mSplineInterp1.AddPoint1(mTransforms1[i].position, mTransforms1[i].rotation, arrivalTimes[i], new Vector2( 0, 1 ));
 				}
 			}else if ( OrientationMode1 == eOrientationMode1.TANGENT1 ) {
 				Quaternion rotation;
@@ -128,7 +128,7 @@ public class SplineController1 : MonoBehaviour
 				if(!useNewMeth1){
 					mSplineInterp1.AddPoint1( mTransforms1[i].position, rotation, mTimeIncrement * i, new Vector2( 0, 1 ) );
 				}else{
-					mSplineInterp1.AddPoint1( mTransforms1[i].position, rotation, distanceArr[i], new Vector2( 0, 1 ) );
+					mSplineInterp1.AddPoint1( mTransforms1[i].position, rotation, arrivalTimes[i], new Vector2( 0, 1 ) );
 				}
 			}
 		}
@@ -138,7 +138,7 @@ public class SplineController1 : MonoBehaviour
 			if(!useNewMeth1){
 				mSplineInterp1.SetAutoCloseMode1(mTimeIncrement*(mTransforms1.Length));
 			}else{
-				mSplineInterp1.SetAutoCloseMode1(distanceArr[mTransforms1.Length-1]+Vector3.Distance(mTransforms1[0].position,mTransforms1[mTransforms1.Length-1].position)/averageLength*mTimeIncrement);	
+				mSplineInterp1.SetAutoCloseMode1(arrivalTimes[mTransforms1.Length-1]+Vector3.Distance(mTransforms1[0].position,mTransforms1[mTransforms1.Length-1].position)/averageLength*mTimeIncrement);	
 			}
 		}
 	}

@@ -50,10 +50,10 @@ public class UI_xuanchemanager : MonoBehaviour {
 		life.setFillValue(lifes[UICarSelect.uiCarSelect.curIndex]/3.0f);
 		lifeshow.text = ""+lifeshows[UICarSelect.uiCarSelect.curIndex];
 		// lockcar value 1 means owned, so the price shows 0 and the lock sprite hides.
-		bool islock = PlayerPrefs.GetInt("lockcar"+(UICarSelect.uiCarSelect.curIndex+1)) == 1;
+		bool unlocked = PlayerPrefs.GetInt("lockcar"+(UICarSelect.uiCarSelect.curIndex+1)) == 1;
 		coinLabel.text = ""+PlayerPrefs.GetInt("gold");
-		priceLabel.text = islock==true?"0":""+carPrices[UICarSelect.uiCarSelect.curIndex];
-		lockSp.SetActiveRecursively(!islock);
+		priceLabel.text = unlocked==true?"0":""+carPrices[UICarSelect.uiCarSelect.curIndex];
+		lockSp.SetActiveRecursively(!unlocked);
 	}
 	public void buycar(){
 		// islock is true here when the car is not yet owned.

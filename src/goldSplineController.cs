@@ -114,7 +114,7 @@ public class goldSplineController : MonoBehaviour {
 			float totalDist = 0f;
 			float[] arrivalTimes = new float[goldmTransforms.Length];	
 			int index = 0;
-			float totalSeconds = 0f;
+			float averageDist = 0f;
 			
 			foreach (Transform trans in goldmTransforms)
 			{	
@@ -133,8 +133,7 @@ public class goldSplineController : MonoBehaviour {
 					curTransform = trans;
 				}
 			}
-		// totalSeconds holds the mean segment length, not a time.
-		totalSeconds = goldAutoClose ? totalDist/goldmTransforms.Length : totalDist/(goldmTransforms.Length-1);
+		averageDist = goldAutoClose ? totalDist/goldmTransforms.Length : totalDist/(goldmTransforms.Length-1);
 			
 			curTransform = null;
 			index = 0;
@@ -151,9 +150,9 @@ public class goldSplineController : MonoBehaviour {
 					// Each segment's time is scaled by its length over the mean. Lengths 10 and 30
 					// with duration 8 give mean 20 and weight 4, so the times are 2 and 6 and the
 					// arrivals are 0, 2 and 8.
-					float dist = Vector3.Distance(trans.position, curTransform.position) / totalSeconds * segmentTime;
+					float segmentSeconds = Vector3.Distance(trans.position, curTransform.position) / averageDist * segmentTime;
 			
-					arrivalTimes[index] = dist + arrivalTimes[index-1];
+					arrivalTimes[index] = segmentSeconds + arrivalTimes[index-1];
 					index++;
 					curTransform = trans;
 				}
@@ -199,7 +198,7 @@ public class goldSplineController : MonoBehaviour {
 					if (!golduseNewMeth)
 					goldmSplineInterp.goldSetAutoCloseMode(segmentTime*i);
 					else
-					goldmSplineInterp.goldSetAutoCloseMode(arrivalTimes[i-1] + Vector3.Distance(goldmTransforms[0].position, goldmTransforms[i-1].position) / totalSeconds * segmentTime);
+					goldmSplineInterp.goldSetAutoCloseMode(arrivalTimes[i-1] + Vector3.Distance(goldmTransforms[0].position, goldmTransforms[i-1].position) / averageDist * segmentTime);
 				}
 			
 		}	

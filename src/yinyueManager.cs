@@ -32,16 +32,16 @@ public class yinyueManager : MonoBehaviour {
 	
 	public void shengchengGold()
 	{
-		GameObject sss = (GameObject)Instantiate(jinbisheng,new Vector3(10000,0,0),Quaternion.identity);
+		GameObject goldSound = (GameObject)Instantiate(jinbisheng,new Vector3(10000,0,0),Quaternion.identity);
 		
 		// Any stored value other than 1 leaves the coin sound silent.
 		if(PlayerPrefs.GetInt("jingyin") == 1)
 		{
-			sss.GetComponent<AudioSource>().Play();
+			goldSound.GetComponent<AudioSource>().Play();
 		}
 		else
 		{
-			sss.GetComponent<AudioSource>().Stop();
+			goldSound.GetComponent<AudioSource>().Stop();
 		}
 	}
 }
